@@ -72,6 +72,7 @@ public class Sirena : MonoBehaviour
             bc2d.isTrigger = false;
             activo = false;
             lugarDePiedra.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
+            return;
         }
 
         if (character.veJugador)
