@@ -58,9 +58,9 @@ public class Escena
         e.cartel = cartel.AddComponent<Tutorial>();
         e.cartel.boton = new GameObject("Boton del cartel");
 
-        e.templos = new[] { Templo(Templos.Dios.Atenea, 1, 12), Templo(Templos.Dios.Zeus, 3, 20) };
-        e.botonesDeTemplos = e.templos.Select(t => GameObject.Find("Boton de " + t.gameObject.name)).ToArray();
-        e.luces = e.templos.Select(t => GameObject.Find("Luz de " + t.gameObject.name).GetComponent<Light2D>()).ToArray();
+        (e.templos, e.botonesDeTemplos, e.luces) = (new Templos[2], new GameObject[2], new Light2D[2]);
+        e.Templo(0, Templos.Dios.Atenea, 1, 12);
+        e.Templo(1, Templos.Dios.Zeus, 3, 20);
 
         e.sirena = new GameObject("Sirena");
         e.sirena.transform.position = new Vector3(30, 2);
@@ -90,25 +90,25 @@ public class Escena
     }
 
     // The name is the one Refresh gives the temple on its first frame.
-    static Templos Templo(Templos.Dios dios, int nivel, float x)
+    void Templo(int i, Templos.Dios dios, int nivel, float x)
     {
         string nombre = "Templo de " + dios;
         var templo = new GameObject(nombre);
         templo.transform.position = new Vector3(x, 0);
         var sr = templo.AddComponent<SpriteRenderer>();
-        var particulas = Enumerable.Range(1, 3).Select(i => new GameObject("Particulas " + i)).ToArray();
+        var particulas = Enumerable.Range(1, 3).Select(n => new GameObject("Particulas " + n)).ToArray();
         var luz = new GameObject("Luz de " + nombre);
-        luz.AddComponent<Light2D>();
-        var t = templo.AddComponent<Templos>();
+        luces[i] = luz.AddComponent<Light2D>();
+        botonesDeTemplos[i] = new GameObject("Boton de " + nombre);
+        var t = templos[i] = templo.AddComponent<Templos>();
         Host.SetFields(t, "dios", dios, "nivel", nivel, "sr", sr, "sprites", Blancos<Sprite>(dioses),
-            "sprites_vacio", Blancos<Sprite>(dioses.Select(d => d + " vacio").ToArray()), "boton", new GameObject("Boton de " + nombre),
+            "sprites_vacio", Blancos<Sprite>(dioses.Select(d => d + " vacio").ToArray()), "boton", botonesDeTemplos[i],
             "tiempoDeExtraccion", 2f, "material", new Material(), "materiales", Blancos<Material>(dioses),
             "particulas", Blancos<Material>(dioses), "luz", luz,
-            "coloresDeLuces", Enumerable.Range(0, 12).Select(i => new Color(1, i / 11f, 0, 1)).ToArray(),
+            "coloresDeLuces", Enumerable.Range(0, 12).Select(n => new Color(1, n / 11f, 0, 1)).ToArray(),
             "cargaIntensidad", 1f, "cargaDuracion", 2.5f, "explosionIntensidad", 3f, "explosionDuracion", 1f);
-        for (int i = 0; i < 3; i++)
-            Host.SetFields(t, "psystem" + (i + 1), particulas[i].AddComponent<ParticleSystem>(), "ps" + (i + 1), particulas[i].AddComponent<ParticleSystemRenderer>());
-        return t;
+        for (int n = 0; n < 3; n++)
+            Host.SetFields(t, "psystem" + (n + 1), particulas[n].AddComponent<ParticleSystem>(), "ps" + (n + 1), particulas[n].AddComponent<ParticleSystemRenderer>());
     }
 
     static readonly string[] dioses = System.Enum.GetNames(typeof(Templos.Dios));
