@@ -107,6 +107,7 @@ public class Sirena : MonoBehaviour
     /// </summary>
     private void Tirar()
     {
+        if(!activo) return;
         lugarDePiedra.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         Instantiate(piedra, lugarDePiedra.transform.position + offset, Quaternion.identity);
         if(activo)
@@ -120,6 +121,7 @@ public class Sirena : MonoBehaviour
     IEnumerator Recargar()
     {
         yield return new WaitForSeconds(cadenciaA);
+        if(!activo) yield break;
         lugarDePiedra.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         yield return new WaitForSeconds(cadenciaB);
         if(activo) Tirar();
